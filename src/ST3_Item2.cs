@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+/// <summary>
+/// Same stage as ST3_Item1 but listens for "drop2", so each item only accepts its own target.
+/// </summary>
+public class ST3_Item2 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+{
+    //Start位置
+    Vector3 startR;
+    //RectTransform型の変数r
+    RectTransform r;
+    //ドロップした判定
+    bool inDrop;
+
+    public void OnBeginDrag(PointerEventData e)
+    {
+        r = GetComponent<RectTransform>();
+        startR = r.localPosition;
+    }
+
+    public void OnDrag(PointerEventData e)
+    {
+        Vector3 pos = Input.mousePosition;
+        pos.z = 10.0f;
+        transform.position = Camera.main.ScreenToWorldPoint(pos);
+
+    }
+
+
+    public void OnEndDrag(PointerEventData e)
+    {
+        //もし、ドロップしていた場合
+        if (inDrop)
+        {
+            //StageManager探してくる
+            Stage3Manager mgr
+                = GameObject.Find("StageManager").GetComponent<Stage3Manager>();
+
+            mgr.SheetToHole();
+            // The slot is freed before Destroy, while this.tag can still be read.
+            TagCheck();
+            Destroy(this.gameObject);   
+        }
+        else
+        {
+            //左表示をStart位置に戻す
+            r.localPosition = startR;
+        }
+    }
+
+    //トリガー衝突判定
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        // Only drop2 counts; a release over drop1 sends this item back to its start.
+        if (other.gameObject.tag == "drop2")
+        {
+            inDrop = true;
+        }
+    }
+
+    //トリガー衝突判定
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if (other.gameObject.tag == "drop2")
+        {
+            inDrop = false;
+        }
+    }
+    
+    //ゲットアイテムリスト側にタグを渡す
+    private void TagCheck()
+    {
+        ItemlistManager mgr = GameObject.Find("UIManager").GetComponent<ItemlistManager>();
+
+        //もし、アタッチしたGameObjectのtagがspace1だったら
+        if (this.tag == "space1")
+        {
+            mgr.SpaceUpdate("space1");
+        }
+        //もし、アタッチしたGameObjectのtagがspace2だったら
+        else if (this.tag == "space2")
+        {
+            mgr.SpaceUpdate("space2");
+        }
+        //もし、アタッチしたGameObjectのtagがspace3だったら
+        else if (this.tag == "space3")
+        {
+            mgr.SpaceUpdate("space3");
+        }
+        //もし、アタッチしたGameObjectのtagがspace4だったら
+        else if (this.tag == "space4")
+        {
+            mgr.SpaceUpdate("space4");
+        }
+    
+    }
+}
