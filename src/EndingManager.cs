@@ -217,7 +217,7 @@ public class EndingManager : MonoBehaviour
         appsPanel.SetActive(true);
 
         //Tenjinアクセス
-        Tenjin instance = Tenjin.getInstance("YOUR_TENJIN_API_KEY");
+        BaseTenjin instance = Tenjin.getInstance("YOUR_TENJIN_API_KEY");
         instance.SendEvent("all_clear");
     }
 

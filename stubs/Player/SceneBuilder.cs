@@ -1,0 +1,221 @@
+// The player's part of the engine: builds each scene the scripts load by name, by a few rules,
+// in place of Unity's scene files (which are not written). See README.md, "The player".
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using TapjoyUnity.Internal;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public class SceneBuilder
+    {
+        readonly string root;
+        readonly List<GameObject> built = new List<GameObject>();
+        readonly Queue<MonoBehaviour> toFill = new Queue<MonoBehaviour>();
+
+        public SceneBuilder(string root)
+        {
+            this.root = root;
+        }
+
+        /// <summary>The objects of the scene built last, in the order they were made.</summary>
+        public IReadOnlyList<GameObject> Built => built;
+
+        public static bool IsPlayStage(string scene) =>
+            Regex.IsMatch(scene, @"^Stage([1-9]|1[0-9]|2[0-3]|24[abc])$");
+
+        public void Build(string scene)
+        {
+            built.Clear();
+            Type manager = GameType(scene + "Manager") ?? throw new ArgumentException("no scene " + scene);
+            if (scene == "Title")
+            {
+                Script(typeof(ResourcesManager));
+                Script(typeof(AudioManager)).gameObject.AddComponent<AudioSource>();
+                Script(typeof(AdManager));
+                Add(NewObject("Tapjoy"), typeof(TapjoyUnityInit));
+            }
+            if (IsPlayStage(scene))
+            {
+                Add(NewObject("StageManager"), manager);
+                GameObject ui = NewObject("UIManager");
+                Add(ui, typeof(UIManager));
+                Add(ui, typeof(ItemlistManager));
+                Script(typeof(StageNoManager));
+                GameObject block = NewObject("BlockPanel", NewObject("Prefabs"));
+                block.SetActive(false);
+                NewObject("Background").AddComponent<Image>();
+                NewObject("Main Camera").AddComponent<Camera>();
+                for (int k = 1; k <= 5; k++)
+                {
+                    GameObject item = NewObject("Item" + k);
+                    item.AddComponent<Image>();
+                    Type drag = GameType(DragScript(scene, k));
+                    if (drag != null) Add(item, drag);
+                }
+            }
+            else
+            {
+                Script(manager);
+            }
+            while (toFill.Count > 0) Fill(toFill.Dequeue());
+        }
+
+        /// <summary>The bar's drag script of item k: STn_Itemk; the finale's boards use ST24's.</summary>
+        static string DragScript(string scene, int k)
+        {
+            if (scene == "Stage24a" || scene == "Stage24b") return k == 1 ? "ST24_Item1" : null;
+            if (scene == "Stage24c") return k == 1 ? "ST24_Item2" : null;
+            return "ST" + scene.Substring(5) + "_Item" + k;
+        }
+
+        static Type GameType(string name) => typeof(UIManager).Assembly.GetType(name);
+
+        MonoBehaviour Script(Type type) => Add(NewObject(type.Name), type);
+
+        GameObject NewObject(string name, GameObject parent = null)
+        {
+            var go = new GameObject(name);
+            if (parent != null) go.transform.SetParent(parent.transform);
+            built.Add(go);
+            return go;
+        }
+
+        MonoBehaviour Add(GameObject go, Type type)
+        {
+            var c = (MonoBehaviour)AddComponent(go, type);
+            toFill.Enqueue(c);
+            return c;
+        }
+
+        static Component AddComponent(GameObject go, Type type) =>
+            (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
+
+        static Component GetComponent(GameObject go, Type type) =>
+            (Component)typeof(GameObject).GetMethod("GetComponent").MakeGenericMethod(type).Invoke(go, null);
+
+        /// <summary>Fills a script's inspector fields: from Assets/ScriptName.txt, else the scene
+        /// object of the field's name, the scene's script of the field's type, or a new object.</summary>
+        void Fill(MonoBehaviour mb)
+        {
+            Type type = mb.GetType();
+            Dictionary<string, string> values = Values(type.Name);
+            for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                    object value = values.TryGetValue(f.Name, out string text) ? Parse(f, text, values) : FindOrMake(type, f, mb.gameObject);
+                    if (value != null) f.SetValue(mb, value);
+                }
+            if (mb is UIManager ui) Add(ui.hintPanel, typeof(HintManager));
+        }
+
+        /// <summary>A new object made for a field sits under the script's object, so a hidden
+        /// panel hides what its script holds.</summary>
+        object FindOrMake(Type owner, FieldInfo f, GameObject holder)
+        {
+            Type ft = f.FieldType;
+            if (ft == typeof(Sprite)) return new Sprite(f.Name);
+            if (ft == typeof(Font)) return new Font(f.Name);
+            if (ft == typeof(AudioClip)) return new AudioClip(f.Name);
+            GameObject named = built.FirstOrDefault(o => string.Equals(o.name, f.Name, StringComparison.OrdinalIgnoreCase));
+            if (ft == typeof(GameObject))
+            {
+                if (named != null) return named;
+                GameObject go = NewObject(f.Name, holder);
+                go.SetActive(!ShownLater(owner, f.Name));
+                return go;
+            }
+            if (!typeof(Component).IsAssignableFrom(ft)) return null;
+            if (named != null) return GetComponent(named, ft) ?? AddComponent(named, ft);
+            if (ft.Assembly == typeof(UIManager).Assembly)
+            {
+                Component same = built.Select(o => GetComponent(o, ft)).FirstOrDefault(c => c != null);
+                if (same != null) return same;
+                return Add(NewObject(f.Name, holder), ft);
+            }
+            GameObject made = NewObject(f.Name, holder);
+            if (typeof(Transform).IsAssignableFrom(ft))
+            {
+                made.AddComponent<Image>();
+                return made.transform;
+            }
+            return AddComponent(made, ft);
+        }
+
+        /// <summary>An object that the owner's script shows later starts hidden.</summary>
+        bool ShownLater(Type owner, string field)
+        {
+            string file = Directory.EnumerateFiles(Path.Combine(root, "src"), owner.Name + ".cs", SearchOption.AllDirectories).FirstOrDefault();
+            if (file == null) return false;
+            return Regex.IsMatch(File.ReadAllText(file), @"\b" + Regex.Escape(field) + @"\s*\.\s*SetActive\s*\(\s*true\s*\)");
+        }
+
+        object Parse(FieldInfo f, string text, Dictionary<string, string> values)
+        {
+            Type ft = f.FieldType;
+            if (!ft.IsArray) return One(ft, text);
+            Type et = ft.GetElementType();
+            string[] parts = text.StartsWith("#")
+                ? Enumerable.Range(0, int.Parse(text.Substring(1))).Select(i => f.Name + "_" + i).ToArray()
+                : text.Split(" | ");
+            Array array = Array.CreateInstance(et, parts.Length);
+            for (int i = 0; i < parts.Length; i++)
+                array.SetValue(et == typeof(Image) ? Button(f.Name, parts[i]) : One(et, parts[i]), i);
+            foreach (var tagged in values.Where(p => p.Key.StartsWith(f.Name + "#")))
+            {
+                string tag = tagged.Key.Substring(f.Name.Length + 1);
+                foreach (string index in tagged.Value.Split(" | "))
+                {
+                    var image = (Image)array.GetValue(int.Parse(index));
+                    image.gameObject.tag = tag;
+                    if (tag == "haveHintKey") NewObject("HintKey", image.gameObject).SetActive(false);
+                }
+            }
+            return array;
+        }
+
+        /// <summary>A stage button or thumbnail: an Image with an EventTrigger; stage buttons hold
+        /// their "OK" mark.</summary>
+        Image Button(string field, string name)
+        {
+            GameObject go = NewObject(name);
+            go.AddComponent<EventTrigger>();
+            if (field == "stageBtns") NewObject("OK", go).SetActive(false);
+            return go.AddComponent<Image>();
+        }
+
+        object One(Type t, string text)
+        {
+            if (t == typeof(string)) return text.Replace("\\n", "\n");
+            if (t == typeof(Sprite)) return new Sprite(text);
+            if (t == typeof(Font)) return new Font(text);
+            if (t == typeof(AudioClip)) return new AudioClip(text);
+            if (t == typeof(TextAsset)) return new TextAsset(text, File.ReadAllText(Path.Combine(root, "Assets", text)));
+            return Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Assets/ScriptName.txt: "field = value" or "field = a | b | c" lines.</summary>
+        Dictionary<string, string> Values(string script)
+        {
+            var values = new Dictionary<string, string>();
+            string file = Path.Combine(root, "Assets", script + ".txt");
+            if (!File.Exists(file)) return values;
+            foreach (string line in File.ReadAllLines(file))
+            {
+                if (line.StartsWith("#") || !line.Contains(" = ")) continue;
+                int eq = line.IndexOf(" = ", StringComparison.Ordinal);
+                values[line.Substring(0, eq).Trim()] = line.Substring(eq + 3);
+            }
+            return values;
+        }
+    }
+}

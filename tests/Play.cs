@@ -1,0 +1,50 @@
+using System.Text.RegularExpressions;
+using Player;
+using StandIn;
+using UnityEngine;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A game started through the player, with its own fresh PlayerPrefs file.</summary>
+public sealed class Play : IDisposable
+{
+    readonly StringWriter output = new StringWriter();
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+    readonly Session session;
+
+    public Play(string lang = "en_US.UTF-8", params (string key, int value)[] saved)
+    {
+        Environment.SetEnvironmentVariable("LANG", lang);
+        File.WriteAllLines(prefs, saved.Select(p => p.key + "=" + p.value));
+        session = new Session(Session.FindRoot(), output, prefs);
+        session.Start();
+    }
+
+    /// <summary>Runs the commands and returns what they printed.</summary>
+    public string Do(params string[] commands)
+    {
+        int from = output.GetStringBuilder().Length;
+        foreach (string c in commands) session.Command(c);
+        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+        return output.ToString().Substring(from);
+    }
+
+    public string Screen => session.Screen();
+
+    /// <summary>All that was printed since the start.</summary>
+    public string Output => output.ToString();
+
+    /// <summary>From Title (FirstOpen saved) through StageSelect into stage n, loaded.</summary>
+    public string Stage(string n) =>
+        Do("tap TitleManager.TapStartBtn", "wait 1", "tap StageSelectManager.TapSelectNo " + n, "wait 1.1");
+
+    public int Pref(string key) => PlayerPrefs.GetInt(key);
+
+    /// <summary>The line of an active object in the screen, or null.</summary>
+    public string Line(string name) =>
+        Screen.Split('\n').FirstOrDefault(l => Regex.IsMatch(l, @"^  (\S+/)?" + Regex.Escape(name) + @"(\s|$)"));
+
+    public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+    public void Dispose() => File.Delete(prefs);
+}

@@ -1,0 +1,30 @@
+/// <summary>The in-stage screen: the pickup dialog and the result screens.</summary>
+public class StageScreenTests
+{
+    [Fact]
+    public void APickedUpItemGoesThroughTheDialogIntoTheBar()
+    {
+        using var p = new Play(saved: ("FirstOpen", 1));
+        p.Stage("2");
+        p.Do("tap Stage2Manager.TapBibs");
+        Assert.Contains("sprite dialogItem_0", p.Line("itemImage"));
+        Assert.NotNull(p.Line("dialogPanel"));
+        p.Do("tap UIManager.TapOKbtn");
+        Assert.Null(p.Line("dialogPanel"));
+        Assert.Contains("[space1] at (-272, 50, 0)", p.Line("Item1"));
+    }
+
+    [Fact]
+    public void TheFailScreensButtonsComeASecondAfterIt()
+    {
+        using var p = new Play(saved: ("FirstOpen", 1));
+        p.Stage("2");
+        p.Do("tap Stage2Manager.TapBench", "wait 3.5");
+        Assert.Contains("sprite outImg_1", p.Line("outImage"));
+        Assert.Null(p.Line("retryBtn3"));
+        p.Do("wait 1");
+        Assert.NotNull(p.Line("retryBtn3"));
+        Assert.NotNull(p.Line("hintBtn_inResult"));
+        Assert.Equal(0, p.Pref("CLEAR"));
+    }
+}
