@@ -117,7 +117,7 @@ namespace Player
                 var line = new StringBuilder("  " + PathOf(o));
                 if (o.tag != "Untagged") line.Append(" [" + o.tag + "]");
                 if (o.transform.localPosition.x != 0 || o.transform.localPosition.y != 0) line.Append(" at " + o.transform.localPosition);
-                if (o.GetComponent<Text>() is Text t) line.Append(" text \"" + t.text?.Replace("\n", "\\n") + "\"");
+                if (o.GetComponent<Text>() is Text t) line.Append(" text \"" + t.text?.Replace("\n", "\\n") + "\"" + (t.fontSize != 14 ? " size " + t.fontSize : ""));
                 if (o.GetComponent<Image>() is Image i)
                 {
                     if (i.sprite != null) line.Append(" sprite " + i.sprite.name);
