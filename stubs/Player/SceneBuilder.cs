@@ -19,6 +19,7 @@ namespace Player
         readonly string root;
         readonly List<GameObject> built = new List<GameObject>();
         readonly Queue<MonoBehaviour> toFill = new Queue<MonoBehaviour>();
+        bool finaleBoard;
 
         public SceneBuilder(string root)
         {
@@ -34,6 +35,7 @@ namespace Player
         public void Build(string scene)
         {
             built.Clear();
+            finaleBoard = scene.StartsWith("Stage24") && IsPlayStage(scene);
             Type manager = GameType(scene + "Manager") ?? throw new ArgumentException("no scene " + scene);
             if (scene == "Title")
             {
@@ -76,7 +78,7 @@ namespace Player
             return "ST" + scene.Substring(5) + "_Item" + k;
         }
 
-        static Type GameType(string name) => typeof(UIManager).Assembly.GetType(name);
+        static Type GameType(string name) => name == null ? null : typeof(UIManager).Assembly.GetType(name);
 
         MonoBehaviour Script(Type type) => Add(NewObject(type.Name), type);
 
@@ -112,11 +114,16 @@ namespace Player
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.GetCustomAttribute<HideInInspector>() != null) continue;
+                    if (mb is HintManager && finaleBoard && NoHintButton.Contains(f.Name)) continue;
                     object value = values.TryGetValue(f.Name, out string text) ? Parse(f, text, values) : FindOrMake(type, f, mb.gameObject);
                     if (value != null) f.SetValue(mb, value);
                 }
             if (mb is UIManager ui) Add(ui.hintPanel, typeof(HintManager));
         }
+
+        /// <summary>The finale boards' hint panel has no hint button or hint (HintManager leaves these
+        /// alone in stage 24), so its answer button takes taps from the start.</summary>
+        static readonly string[] NoHintButton = { "viewHintBtn", "viewHintBtn_Img", "hintIndex", "hintText" };
 
         /// <summary>A new object made for a field sits under the script's object, so a hidden
         /// panel hides what its script holds.</summary>
@@ -132,6 +139,10 @@ namespace Player
                 if (named != null) return named;
                 GameObject go = NewObject(f.Name, holder);
                 go.SetActive(!ShownLater(owner, f.Name));
+                // A button the script reaches through GetComponent<Button>() carries one; one the
+                // script enables later starts disabled (the hint panel's answer button).
+                if (Uses(owner, f.Name, @"GetComponent<Button>\(\)"))
+                    go.AddComponent<Button>().enabled = finaleBoard || !Uses(owner, f.Name, @"GetComponent<Button>\(\)\s*\.\s*enabled\s*=\s*true");
                 return go;
             }
             if (!typeof(Component).IsAssignableFrom(ft)) return null;
@@ -152,11 +163,14 @@ namespace Player
         }
 
         /// <summary>An object that the owner's script shows later starts hidden.</summary>
-        bool ShownLater(Type owner, string field)
+        bool ShownLater(Type owner, string field) => Uses(owner, field, @"SetActive\s*\(\s*true\s*\)");
+
+        /// <summary>Whether the owner's script has "field.call" in its source.</summary>
+        bool Uses(Type owner, string field, string call)
         {
             string file = Directory.EnumerateFiles(Path.Combine(root, "src"), owner.Name + ".cs", SearchOption.AllDirectories).FirstOrDefault();
             if (file == null) return false;
-            return Regex.IsMatch(File.ReadAllText(file), @"\b" + Regex.Escape(field) + @"\s*\.\s*SetActive\s*\(\s*true\s*\)");
+            return Regex.IsMatch(File.ReadAllText(file), @"\b" + Regex.Escape(field) + @"\s*\.\s*" + call);
         }
 
         object Parse(FieldInfo f, string text, Dictionary<string, string> values)
