@@ -33,9 +33,9 @@ public class AdManager : MonoBehaviour
     {
         // The banner shows from the start; the rectangle waits for a result screen.
         banner = new Ad("banner");
-        banner.Load(loaded => { if (loaded && bannerShown) banner.Show(); });
+        LoadBanner();
         rectangle = new Ad("rectangle");
-        rectangle.Load(loaded => { if (loaded && rectangleShown) rectangle.Show(); });
+        LoadRectangle();
         interstitial = new Ad("interstitial");
         interstitial.Load(null);
 
@@ -47,27 +47,32 @@ public class AdManager : MonoBehaviour
         });
     }
 
+    // An ad that could not be loaded (the device was offline) is loaded again when next asked for.
+    private void LoadBanner() => banner.Load(loaded => { if (loaded && bannerShown) banner.Show(); });
+
+    private void LoadRectangle() => rectangle.Load(loaded => { if (loaded && rectangleShown) rectangle.Show(); });
+
     public void ShowBanner(bool show)
     {
         bannerShown = show;
-        if (!banner.loaded) { return; }
+        if (!banner.loaded) { LoadBanner(); return; }
         if (show) { banner.Show(); } else { banner.Hide(); }
     }
 
     public void ShowRectangle(bool show)
     {
         rectangleShown = show;
-        if (!rectangle.loaded) { return; }
+        if (!rectangle.loaded) { LoadRectangle(); return; }
         if (show) { rectangle.Show(); } else { rectangle.Hide(); }
     }
 
     /// <summary>
-    /// Shows the interstitial if one is loaded and loads the next; interstitialCount is kept by
-    /// UIManager.
+    /// Shows the interstitial if one is loaded and loads the next (or loads one for next time);
+    /// interstitialCount is kept by UIManager.
     /// </summary>
     public void ShowInterstitial()
     {
-        if (!interstitial.loaded) { return; }
+        if (!interstitial.loaded) { interstitial.Load(null); return; }
         interstitial.Show();
         interstitial.Load(null);
     }
