@@ -76,7 +76,7 @@ namespace Player
             return "ST" + scene.Substring(5) + "_Item" + k;
         }
 
-        static Type GameType(string name) => typeof(UIManager).Assembly.GetType(name);
+        static Type GameType(string name) => name == null ? null : typeof(UIManager).Assembly.GetType(name);
 
         MonoBehaviour Script(Type type) => Add(NewObject(type.Name), type);
 
