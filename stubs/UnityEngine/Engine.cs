@@ -57,7 +57,7 @@ namespace StandIn
         /// <summary>Drops every object, routine and pending load: a fresh start.</summary>
         public static void Reset()
         {
-            foreach (var o in objects) o.destroyed = true;
+            foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
             objects.Clear();
             routines.Clear();
             pendingDestroy.Clear();
@@ -84,7 +84,7 @@ namespace StandIn
             foreach (var r in routines.ToList())
             {
                 if (!routines.Contains(r)) continue;
-                if ((r.owner != null && (r.owner.destroyed || r.owner.gameObject.destroyed)) || (r.target is not null && r.target.destroyed))
+                if ((r.owner is not null && (r.owner.destroyed || r.owner.gameObject.destroyed)) || (r.target is not null && r.target.destroyed))
                 { routines.Remove(r); continue; }
                 if (Time + 1e-6 < r.until || Frame <= r.afterFrame) continue;
                 if (r.action != null) { routines.Remove(r); Guard(r.action); }
