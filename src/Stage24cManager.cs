@@ -56,9 +56,10 @@ public class Stage24cManager : MonoBehaviour
 
             while (audioVolume > 0)
             {
-                // audioVolume never changes, so volume drops by deltaTime/3 each frame, from 1 to
-                // 0 in about 3 seconds, a second past the 2-second load.
-                AudioManager.audioSource.volume -= audioVolume * Time.deltaTime / 3;
+                // audioVolume falls by deltaTime/3 each frame, 1 to 0 in about 3 seconds; the
+                // Ending loads after 2, which ends the fade (and this object) at about a third.
+                audioVolume -= Time.deltaTime / 3;
+                AudioManager.audioSource.volume = audioVolume;
                 yield return null;
             }
         }
