@@ -90,12 +90,12 @@ namespace Player
             if (item == null || !item.name.StartsWith("Item")) { output.WriteLine("no " + itemName + " in the item bar"); Engine.Step(); return; }
             var scripts = item.components.OfType<MonoBehaviour>().ToList();
             var e = new PointerEventData();
-            foreach (var s in scripts.OfType<IBeginDragHandler>()) s.OnBeginDrag(e);
+            foreach (var s in scripts.OfType<IBeginDragHandler>()) Engine.Send((MonoBehaviour)s, "OnBeginDrag", e);
             Input.mousePosition = new Vector3(360, 640, 0);
-            foreach (var s in scripts.OfType<IDragHandler>()) s.OnDrag(e);
+            foreach (var s in scripts.OfType<IDragHandler>()) Engine.Send((MonoBehaviour)s, "OnDrag", e);
             Collider2D collider = tag == "-" ? null : Collider(tag);
             if (collider != null) foreach (var s in scripts) Engine.Send(s, "OnTriggerEnter2D", collider);
-            foreach (var s in scripts.OfType<IEndDragHandler>()) s.OnEndDrag(e);
+            foreach (var s in scripts.OfType<IEndDragHandler>()) Engine.Send((MonoBehaviour)s, "OnEndDrag", e);
             Engine.Step();
             if (collider != null && item) foreach (var s in scripts) Engine.Send(s, "OnTriggerExit2D", collider);
         }
