@@ -19,6 +19,8 @@ namespace Player
         readonly string root;
         readonly List<GameObject> built = new List<GameObject>();
         readonly Queue<MonoBehaviour> toFill = new Queue<MonoBehaviour>();
+        /// <summary>Each script's source, read once, for the rules that look at what it calls.</summary>
+        readonly Dictionary<Type, string> sources = new Dictionary<Type, string>();
         bool finaleBoard;
 
         public SceneBuilder(string root)
@@ -168,9 +170,12 @@ namespace Player
         /// <summary>Whether the owner's script has "field.call" in its source.</summary>
         bool Uses(Type owner, string field, string call)
         {
-            string file = Directory.EnumerateFiles(Path.Combine(root, "src"), owner.Name + ".cs", SearchOption.AllDirectories).FirstOrDefault();
-            if (file == null) return false;
-            return Regex.IsMatch(File.ReadAllText(file), @"\b" + Regex.Escape(field) + @"\s*\.\s*" + call);
+            if (!sources.TryGetValue(owner, out string source))
+            {
+                string file = Directory.EnumerateFiles(Path.Combine(root, "src"), owner.Name + ".cs", SearchOption.AllDirectories).FirstOrDefault();
+                sources[owner] = source = file == null ? "" : File.ReadAllText(file);
+            }
+            return Regex.IsMatch(source, @"\b" + Regex.Escape(field) + @"\s*\.\s*" + call);
         }
 
         object Parse(FieldInfo f, string text, Dictionary<string, string> values)

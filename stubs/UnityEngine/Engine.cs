@@ -57,8 +57,7 @@ namespace StandIn
         /// <summary>Drops every object, routine and pending load: a fresh start.</summary>
         public static void Reset()
         {
-            foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
-            objects.Clear();
+            foreach (var o in objects.ToList()) DestroyNow(o);
             routines.Clear();
             pendingDestroy.Clear();
             Errors.Clear();
