@@ -19,6 +19,8 @@ namespace Player
         readonly string root;
         readonly List<GameObject> built = new List<GameObject>();
         readonly Queue<MonoBehaviour> toFill = new Queue<MonoBehaviour>();
+        /// <summary>The scripts filled, with their values files, for the panels that hold their fields.</summary>
+        readonly List<(MonoBehaviour script, Dictionary<string, string> values)> filled = new List<(MonoBehaviour, Dictionary<string, string>)>();
         /// <summary>Each script's source, read once, for the rules that look at what it calls.</summary>
         readonly Dictionary<Type, string> sources = new Dictionary<Type, string>();
         bool finaleBoard;
@@ -28,15 +30,13 @@ namespace Player
             this.root = root;
         }
 
-        /// <summary>The objects of the scene built last, in the order they were made.</summary>
-        public IReadOnlyList<GameObject> Built => built;
-
         public static bool IsPlayStage(string scene) =>
             Regex.IsMatch(scene, @"^Stage([1-9]|1[0-9]|2[0-3]|24[abc])$");
 
         public void Build(string scene)
         {
             built.Clear();
+            filled.Clear();
             finaleBoard = scene.StartsWith("Stage24") && IsPlayStage(scene);
             Type manager = GameType(scene + "Manager") ?? throw new ArgumentException("no scene " + scene);
             if (scene == "Title")
@@ -59,7 +59,10 @@ namespace Player
                 NewObject("Main Camera").AddComponent<Camera>();
                 for (int k = 1; k <= 5; k++)
                 {
+                    // Each bar item stands in its own slot until the bar places it (Stage24b's board stays there).
                     GameObject item = NewObject("Item" + k);
+                    item.tag = "space" + k;
+                    item.transform.localPosition = new Vector3(136 * k - 408, 50, 0);
                     item.AddComponent<Image>();
                     Type drag = GameType(DragScript(scene, k));
                     if (drag != null) Add(item, drag);
@@ -70,7 +73,57 @@ namespace Player
                 Script(manager);
             }
             while (toFill.Count > 0) Fill(toFill.Dequeue());
+            // "panel holds = a | b": the panel's fields' objects go into it, so they show only with it.
+            foreach (var (script, values) in filled)
+                foreach (var holds in values.Where(p => p.Key.EndsWith(" holds")))
+                {
+                    GameObject panel = ObjectOf(Field(script, holds.Key.Substring(0, holds.Key.Length - 6)));
+                    foreach (string name in holds.Value.Split(" | "))
+                        ObjectOf(Field(script, name))?.transform.SetParent(panel.transform);
+                }
         }
+
+        /// <summary>The objects that carry a Tap method of the script: those its values file names in
+        /// "TapX = field | field", else the field named after it (TapNextBtn: nextBtn), or null when
+        /// no field is its button. An array's element is the argument's, by "field arguments = a | b"
+        /// or by index.</summary>
+        public List<GameObject> Buttons(MonoBehaviour script, string method, string argument)
+        {
+            Dictionary<string, string> values = Values(script.GetType().Name);
+            string own = char.ToLowerInvariant(method[3]) + method.Substring(4);
+            if (!values.TryGetValue(method, out string names) && FieldInfo(script, own) == null) return null;
+            var buttons = new List<GameObject>();
+            foreach (string name in (names ?? own).Split(" | "))
+            {
+                object value = Field(script, name);
+                if (value is Array array)
+                {
+                    int index = values.TryGetValue(name + " arguments", out string arguments)
+                        ? Array.IndexOf(arguments.Split(" | "), argument) : int.Parse(argument ?? "-1");
+                    value = index >= 0 && index < array.Length ? array.GetValue(index) : null;
+                }
+                buttons.Add(ObjectOf(value));
+            }
+            return buttons;
+        }
+
+        static FieldInfo FieldInfo(MonoBehaviour script, string name) =>
+            script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
+
+        /// <summary>The script's field, or another script's in the scene ("StageNoManager.loadStageNo").</summary>
+        object Field(MonoBehaviour script, string name)
+        {
+            int dot = name.IndexOf('.');
+            if (dot > 0)
+            {
+                Type type = GameType(name.Substring(0, dot));
+                script = (MonoBehaviour)built.Select(o => GetComponent(o, type)).First(c => c != null);
+                name = name.Substring(dot + 1);
+            }
+            return FieldInfo(script, name)?.GetValue(script);
+        }
+
+        static GameObject ObjectOf(object value) => value as GameObject ?? (value as Component)?.gameObject;
 
         /// <summary>The bar's drag script of item k: STn_Itemk; the finale's boards use ST24's.</summary>
         static string DragScript(string scene, int k)
@@ -111,13 +164,14 @@ namespace Player
         {
             Type type = mb.GetType();
             Dictionary<string, string> values = Values(type.Name);
+            filled.Add((mb, values));
             for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.GetCustomAttribute<HideInInspector>() != null) continue;
                     if (mb is HintManager && finaleBoard && NoHintButton.Contains(f.Name)) continue;
-                    object value = values.TryGetValue(f.Name, out string text) ? Parse(f, text, values) : FindOrMake(type, f, mb.gameObject);
+                    object value = values.TryGetValue(f.Name, out string text) ? Parse(f, text, values) : FindOrMake(type, f, mb.gameObject, values);
                     if (value != null) f.SetValue(mb, value);
                 }
             if (mb is UIManager ui) Add(ui.hintPanel, typeof(HintManager));
@@ -129,7 +183,7 @@ namespace Player
 
         /// <summary>A new object made for a field sits under the script's object, so a hidden
         /// panel hides what its script holds.</summary>
-        object FindOrMake(Type owner, FieldInfo f, GameObject holder)
+        object FindOrMake(Type owner, FieldInfo f, GameObject holder, Dictionary<string, string> values)
         {
             Type ft = f.FieldType;
             if (ft == typeof(Sprite)) return new Sprite(f.Name);
@@ -140,7 +194,7 @@ namespace Player
             {
                 if (named != null) return named;
                 GameObject go = NewObject(f.Name, holder);
-                go.SetActive(!ShownLater(owner, f.Name));
+                go.SetActive(!ShownLater(owner, f.Name) || (values.TryGetValue("shown", out string shown) && shown.Split(" | ").Contains(f.Name)));
                 // A button the script reaches through GetComponent<Button>() carries one; one the
                 // script enables later starts disabled (the hint panel's answer button).
                 if (Uses(owner, f.Name, @"GetComponent<Button>\(\)"))
@@ -148,6 +202,14 @@ namespace Player
                 return go;
             }
             if (!typeof(Component).IsAssignableFrom(ft)) return null;
+            if (typeof(Transform).IsAssignableFrom(ft))
+            {
+                // A panel's RectTransform (fadeRect: fadePanel's), with the Image that alpha fades.
+                GameObject panel = named ?? built.FirstOrDefault(o => f.Name.EndsWith("Rect") && o.name == f.Name.Substring(0, f.Name.Length - 4) + "Panel")
+                    ?? NewObject(f.Name, holder);
+                if (panel.GetComponent<Image>() == null) panel.AddComponent<Image>();
+                return panel.transform;
+            }
             if (named != null) return GetComponent(named, ft) ?? AddComponent(named, ft);
             if (ft.Assembly == typeof(UIManager).Assembly)
             {
@@ -155,16 +217,11 @@ namespace Player
                 if (same != null) return same;
                 return Add(NewObject(f.Name, holder), ft);
             }
-            GameObject made = NewObject(f.Name, holder);
-            if (typeof(Transform).IsAssignableFrom(ft))
-            {
-                made.AddComponent<Image>();
-                return made.transform;
-            }
-            return AddComponent(made, ft);
+            return AddComponent(NewObject(f.Name, holder), ft);
         }
 
-        /// <summary>An object that the owner's script shows later starts hidden.</summary>
+        /// <summary>An object that the owner's script shows later starts hidden, unless its values
+        /// file lists it as "shown" (on screen at the start, then hidden and shown again).</summary>
         bool ShownLater(Type owner, string field) => Uses(owner, field, @"SetActive\s*\(\s*true\s*\)");
 
         /// <summary>Whether the owner's script has "field.call" in its source.</summary>

@@ -1,6 +1,7 @@
 // The console player: starts the game at "Title" on the stand-in engine and does the engine's
 // part for a user's commands (tap, drag, wait, show, online, offline, quit). See README.md.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -76,8 +77,13 @@ namespace Player
             var script = parts.Length == 2 ? Engine.Objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components).OfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == parts[0]) : null;
             if (script == null) { output.WriteLine("nothing on screen is " + parts[0]); return; }
-            MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.GetParameters().Length == (argument == null ? 0 : 1));
+            MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.Name.StartsWith("Tap") && m.GetParameters().Length == (argument == null ? 0 : 1));
             if (method == null) { output.WriteLine("no button calls " + target + (argument == null ? "" : " with an argument")); return; }
+            // A button takes taps while it and the panels above it are shown, its EventTrigger or
+            // Button is enabled, and no block panel covers the screen.
+            if (Blocked() || builder.Buttons(script, parts[1], argument) is List<GameObject> buttons
+                && !buttons.Any(b => b && b.activeInHierarchy && ((Behaviour)b.GetComponent<EventTrigger>() ?? b.GetComponent<Button>())?.enabled != false))
+            { output.WriteLine("nothing on screen takes tap " + target + (argument == null ? "" : " " + argument)); return; }
             object[] args = argument == null ? new object[0]
                 : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
             Engine.Send(script, parts[1], args);
@@ -88,6 +94,7 @@ namespace Player
         {
             GameObject item = GameObject.Find(itemName);
             if (item == null || !item.name.StartsWith("Item")) { output.WriteLine("no " + itemName + " in the item bar"); Engine.Step(); return; }
+            if (Blocked()) { output.WriteLine("nothing on screen takes drag " + itemName); Engine.Step(); return; }
             var scripts = item.components.OfType<MonoBehaviour>().ToList();
             var e = new PointerEventData();
             foreach (var s in scripts.OfType<IBeginDragHandler>()) Engine.Send((MonoBehaviour)s, "OnBeginDrag", e);
@@ -99,6 +106,10 @@ namespace Player
             Engine.Step();
             if (collider != null && item) foreach (var s in scripts) Engine.Send(s, "OnTriggerExit2D", collider);
         }
+
+        /// <summary>Whether a block panel is shown: Prefabs/BlockPanel in a play stage, StageSelect's
+        /// blockPanel during a slide.</summary>
+        static bool Blocked() => Engine.Objects.Any(o => o.activeInHierarchy && o.name.Equals("BlockPanel", StringComparison.OrdinalIgnoreCase));
 
         static Collider2D Collider(string tag)
         {
