@@ -79,41 +79,32 @@ public class AdManager : MonoBehaviour
 
     /// <summary>
     /// "hint" and "answer" reward the open stage's hint panel with 1 and 2, "picture" the album;
-    /// a video that cannot be loaded opens that screen's cant-load error.
+    /// a video that cannot be loaded opens that screen's cant-load error. The screen is the one
+    /// open when the video is asked for; once it is gone, nothing is rewarded.
     /// </summary>
     public void ShowRewardedVideo(string rewardType)
     {
+        PictureLibraryManager picture = rewardType == "picture" ? FindPictureLibrary() : null;
+        HintManager hint = rewardType == "picture" ? null : FindHintManager();
         Ad video = new Ad("rewarded video");
         video.Load(loaded =>
         {
-            if (!loaded) { CantLoad(rewardType); return; }
-            video.Play(() => Reward(rewardType));
+            if (!loaded) { CantLoad(picture, hint); return; }
+            video.Play(() => Reward(rewardType, picture, hint));
         });
     }
 
-    private void Reward(string rewardType)
+    private void Reward(string rewardType, PictureLibraryManager picture, HintManager hint)
     {
-        if (rewardType == "picture")
-        {
-            PictureLibraryManager picture = FindPictureLibrary();
-            if (picture != null) { picture.ReturnReward(); }
-            return;
-        }
-        HintManager hint = FindHintManager();
+        if (picture != null) { picture.ReturnReward(); }
         if (hint == null) { return; }
         if (rewardType == "hint") { hint.ReturnReward(1); }
         else if (rewardType == "answer") { hint.ReturnReward(2); }
     }
 
-    private void CantLoad(string rewardType)
+    private void CantLoad(PictureLibraryManager picture, HintManager hint)
     {
-        if (rewardType == "picture")
-        {
-            PictureLibraryManager picture = FindPictureLibrary();
-            if (picture != null) { picture.OpenCantLoad(); }
-            return;
-        }
-        HintManager hint = FindHintManager();
+        if (picture != null) { picture.OpenCantLoad(); }
         if (hint != null) { hint.OpenCantLoad(); }
     }
 

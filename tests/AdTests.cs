@@ -28,6 +28,16 @@ public class AdTests
     }
 
     [Fact]
+    public void AVideoEndingAfterItsStageWasReloadedRewardsNoPanel()
+    {
+        using var p = new Play(saved: ("FirstOpen", 1));
+        p.Stage("3");
+        p.Do("tap UIManager.TapHintBtn", "tap HintManager.TapViweHintBtn", "tap HintManager.TapHintCanselBtn",
+            "tap UIManager.TapMenuBtn", "tap UIManager.TapRetryBtn", "wait 4");
+        Assert.Equal(0, p.Pref("VIEW_HINT3"));
+    }
+
+    [Fact]
     public void TheThirdClearShowsAnInterstitialBeforeTheButtons()
     {
         using var p = new Play(saved: ("FirstOpen", 1));
