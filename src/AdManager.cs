@@ -48,9 +48,15 @@ public class AdManager : MonoBehaviour
     }
 
     // An ad that could not be loaded (the device was offline) is loaded again when next asked for.
-    private void LoadBanner() => banner.Load(loaded => { if (loaded && bannerShown) banner.Show(); });
+    private void LoadBanner()
+    {
+        banner.Load(loaded => { if (loaded && bannerShown) banner.Show(); });
+    }
 
-    private void LoadRectangle() => rectangle.Load(loaded => { if (loaded && rectangleShown) rectangle.Show(); });
+    private void LoadRectangle()
+    {
+        rectangle.Load(loaded => { if (loaded && rectangleShown) rectangle.Show(); });
+    }
 
     public void ShowBanner(bool show)
     {
