@@ -102,7 +102,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, ChineseSimplified, ChineseTraditional, Unknown }
+    public enum SystemLanguage { English, Japanese, Korean, ChineseSimplified, ChineseTraditional, Unknown }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -119,9 +119,6 @@ namespace UnityEngine
                 if (lang.StartsWith("zh_CN") || lang.StartsWith("zh_SG")) return SystemLanguage.ChineseSimplified;
                 if (lang.StartsWith("zh_TW") || lang.StartsWith("zh_HK")) return SystemLanguage.ChineseTraditional;
                 if (lang.StartsWith("ko")) return SystemLanguage.Korean;
-                if (lang.StartsWith("fr")) return SystemLanguage.French;
-                if (lang.StartsWith("de")) return SystemLanguage.German;
-                if (lang.StartsWith("es")) return SystemLanguage.Spanish;
                 return SystemLanguage.Unknown;
             }
         }
