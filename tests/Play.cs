@@ -46,5 +46,37 @@ public sealed class Play : IDisposable
 
     public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
+    /// <summary>Enters stage n (CLEAR saved, n-1 unless given) and plays the steps: "TapX arg" taps
+    /// the stage's manager, "OK" the dialog's OK, "UIManager.X" the screen's buttons; drag and wait
+    /// as they are.</summary>
+    public static Play Played(int n, string steps, int? clear = null)
+    {
+        var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", clear ?? n - 1) });
+        p.Stage(n.ToString());
+        p.Do(steps.Split(", ").Select(s => s == "OK" ? "tap UIManager.TapOKbtn"
+            : s.StartsWith("UIManager.") ? "tap " + s
+            : s.StartsWith("Tap") ? $"tap Stage{n}Manager.{s}" : s).ToArray());
+        return p;
+    }
+
+    /// <summary>The clear screen with clearImg_image, CLEAR now clear, the result sound printed and
+    /// each key set; then ends the game.</summary>
+    public void Cleared(int image, int clear, int resultSE, params string[] keys)
+    {
+        Ends("clear", image, clear, keys);
+        Assert.Contains("sound resultSE_" + resultSE, Output);
+    }
+
+    public void Failed(int image, int clear, params string[] keys) => Ends("out", image, clear, keys);
+
+    void Ends(string result, int image, int clear, string[] keys)
+    {
+        using var _ = this;
+        Assert.NotNull(Line(result + "Panel"));
+        Assert.Contains($"sprite {result}Img_{image}", Line(result + "Image"));
+        Assert.Equal(clear, Pref("CLEAR"));
+        foreach (string key in keys) Assert.Equal(1, Pref(key));
+    }
+
     public void Dispose() => File.Delete(prefs);
 }
