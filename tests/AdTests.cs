@@ -4,7 +4,7 @@ public class AdTests
     [Fact]
     public void AWatchedHintVideoShowsTheHintSavesItAndUnlocksTheAnswerButton()
     {
-        using var p = new Play(saved: ("FirstOpen", 1));
+        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
         p.Stage("2");
         p.Do("tap UIManager.TapHintBtn");
         Assert.Contains("(no taps)", p.Line("viewAnswerBtn"));
@@ -17,7 +17,7 @@ public class AdTests
     [Fact]
     public void AVideoThatCouldNotLoadGivesTheCantLoadError()
     {
-        using var p = new Play(saved: ("FirstOpen", 1));
+        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 2) });
         p.Stage("3");
         p.Do("tap UIManager.TapHintBtn", "tap HintManager.TapViweHintBtn", "offline", "wait 2");
         Assert.NotNull(p.Line("errorPanel"));
@@ -30,7 +30,7 @@ public class AdTests
     [Fact]
     public void AVideoEndingAfterItsStageWasReloadedRewardsNoPanel()
     {
-        using var p = new Play(saved: ("FirstOpen", 1));
+        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 2) });
         p.Stage("3");
         p.Do("tap UIManager.TapHintBtn", "tap HintManager.TapViweHintBtn", "tap HintManager.TapHintCanselBtn",
             "tap UIManager.TapMenuBtn", "tap UIManager.TapRetryBtn", "wait 4");

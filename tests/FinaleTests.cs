@@ -22,7 +22,7 @@ public class FinaleTests
         Assert.Matches("music BGM_st24\n(.*\n)*scene Stage24a\n", p.Do("tap UIManager.TapRetryBtn", "wait 5"));
         p.Do(Board);
         Assert.StartsWith("screen Stage24b", p.Screen);
-        Assert.NotNull(p.Line("Item1"));
+        Assert.Contains("Item1 [space1] at (-272, 50, 0)", p.Line("Item1"));
         p.Do(BoardAgainAndLight);
         p.Do("wait 8.5");
         Assert.Matches(@"music BGM_st24 volume 0\.6\d", p.Screen);

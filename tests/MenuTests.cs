@@ -25,7 +25,20 @@ public class MenuTests
         p.Do("tap StageSelectManager.TapLeftBtn", "wait 0.3");
         Assert.Contains("at (-360, 0, 0)", p.Line("stageBtnPanel"));
         Assert.Equal((true, true), (p.Line("pageNoText").EndsWith("\"3 / 4\""), p.Line("rightBtn") != null));
-        Assert.Contains("scene Stage0", p.Do("tap StageSelectManager.TapSelectNo 0"));
+        Assert.Contains("scene Stage5", p.Do("tap StageSelectManager.TapSelectNo 5"));
+    }
+
+    [Fact]
+    public void ALockedStageAHiddenArrowAndTheSlidesBlockPanelRefuseTheirTaps()
+    {
+        using var p = Menu(saved: ("CLEAR", 4));
+        Assert.True(p.Refuses("tap StageSelectManager.TapSelectNo 6"));
+        Assert.True(p.Refuses("tap StageSelectManager.TapLeftBtn"));
+        p.Do("tap StageSelectManager.TapRightBtn");
+        Assert.True(p.Refuses("tap StageSelectManager.TapRightBtn"));
+        p.Do("wait 0.3");
+        Assert.Equal(("  StageSelectManager/stageBtnPanel at (360, 0, 0)", true), (p.Line("stageBtnPanel"), p.Line("pageNoText").EndsWith("\"2 / 4\"")));
+        Assert.StartsWith("screen StageSelect", p.Screen);
     }
 
     [Fact]
@@ -34,7 +47,7 @@ public class MenuTests
         using (var ja = Menu("ja_JP.UTF-8"))
         {
             ja.Do("tap StageSelectManager.TapSetBtn", "tap StageSelectManager.TapInfoBtn");
-            Assert.StartsWith("  StageSelectManager/policyText text \"本ゲーム", ja.Line("policyText"));
+            Assert.StartsWith("  StageSelectManager/policyPanel/policyText text \"本ゲーム", ja.Line("policyText"));
             Assert.DoesNotContain(" size ", ja.Line("policyText"));
         }
         using var p = Menu(saved: new[] { ("PIC_NEW", 1), ("ITEM_NEW", 1) });
@@ -52,13 +65,13 @@ public class MenuTests
         Assert.Contains("url https://studio.example/\nanalytics userAction Playing=HP\nurl https://social.example/", apps);
         Assert.Contains("analytics userAction Playing=Twitter\nurl https://play.example/", apps);
         p.Do("tap StageSelectManager.TapAppsCancel", "tap StageSelectManager.TapSetBtn", "tap StageSelectManager.TapSoundBtn");
-        Assert.Equal((null, "  StageSelectManager/soundBtn sprite soundOff"), (p.Line("appsPanel"), p.Line("soundBtn")));
+        Assert.Equal((null, "  StageSelectManager/setPanel/soundBtn sprite soundOff"), (p.Line("appsPanel"), p.Line("soundBtn")));
         Assert.Contains("music BGM volume 1 stopped", p.Screen);
         Assert.Equal("", p.Do("tap StageSelectManager.TapSetCancel", "tap StageSelectManager.TapSetBtn"));
         Assert.Contains("music BGM", p.Do("tap StageSelectManager.TapSoundBtn"));
         Assert.Contains("sprite soundOn", p.Line("soundBtn"));
         p.Do("tap StageSelectManager.TapInfoBtn");
-        Assert.StartsWith("  StageSelectManager/policyText text \"This game", p.Line("policyText"));
+        Assert.StartsWith("  StageSelectManager/policyPanel/policyText text \"This game", p.Line("policyText"));
         Assert.EndsWith(" size 65", p.Line("policyText"));
         p.Do("tap StageSelectManager.TapPolicyOkBtn");
         Assert.Equal((null, null), (p.Line("policyPanel"), p.Line("setPanel")));

@@ -26,7 +26,20 @@ public sealed class Play : IDisposable
         int from = output.GetStringBuilder().Length;
         foreach (string c in commands) session.Command(c);
         Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
-        return output.ToString().Substring(from);
+        string printed = output.ToString().Substring(from);
+        Assert.DoesNotMatch(Refusal, printed);
+        return printed;
+    }
+
+    /// <summary>What the player prints when the screen takes no such tap or drag.</summary>
+    const string Refusal = "(?m)^(nothing on screen|no button calls)";
+
+    /// <summary>Whether the screen refuses the command, so that nothing runs.</summary>
+    public bool Refuses(string command)
+    {
+        int from = output.GetStringBuilder().Length;
+        session.Command(command);
+        return Regex.IsMatch(output.ToString().Substring(from), Refusal);
     }
 
     public string Screen => session.Screen();

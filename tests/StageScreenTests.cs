@@ -4,8 +4,10 @@ public class StageScreenTests
     [Fact]
     public void APickedUpItemGoesThroughTheDialogIntoTheBar()
     {
-        using var p = new Play(saved: ("FirstOpen", 1));
+        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
         p.Stage("2");
+        Assert.True(p.Refuses("tap UIManager.TapOKbtn"));
+        Assert.True(p.Refuses("tap UIManager.StageClear 1"));
         p.Do("tap Stage2Manager.TapBibs");
         Assert.Contains("sprite dialogItem_0", p.Line("itemImage"));
         Assert.NotNull(p.Line("dialogPanel"));
@@ -17,14 +19,14 @@ public class StageScreenTests
     [Fact]
     public void TheFailScreensButtonsComeASecondAfterIt()
     {
-        using var p = new Play(saved: ("FirstOpen", 1));
+        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
         p.Stage("2");
         p.Do("tap Stage2Manager.TapBench", "wait 3.5");
         Assert.Contains("sprite outImg_1", p.Line("outImage"));
-        Assert.Null(p.Line("retryBtn3"));
+        Assert.Equal((null, null, null), (p.Line("retryBtn3"), p.Line("clearImage"), p.Line("dialogText")));
         p.Do("wait 1");
         Assert.NotNull(p.Line("retryBtn3"));
         Assert.NotNull(p.Line("hintBtn_inResult"));
-        Assert.Equal(0, p.Pref("CLEAR"));
+        Assert.Equal(1, p.Pref("CLEAR"));
     }
 }

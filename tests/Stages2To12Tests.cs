@@ -7,6 +7,7 @@ public class Stages2To12Tests
     {
         using var s = Play.Played(2, "TapBibs, OK");
         Assert.NotNull(s.Line("navi"));
+        Assert.True(s.Refuses("drag Item1 drop1"));
         s.Do("wait 2", "drag Item1 -");
         Assert.Contains("[space1] at (-272, 50, 0)", s.Line("Item1"));
         s.Do("drag Item1 drop1", "wait 6");
@@ -49,7 +50,7 @@ public class Stages2To12Tests
     [Fact]
     public void Stage6TheScarecrowClearsAndTellsTenjinOnlyTheFirstTime()
     {
-        const string clear = "TapKakashi, OK, drag Item2 drop1, wait 6";
+        const string clear = "TapKakashi, OK, drag Item2 drop1, wait 7";
         using var s = Play.Played(6, clear + ", UIManager.TapRetryBtn, wait 1.1, " + clear);
         s.Cleared(1, 6, 0);
         Assert.Single(s.Output.Split('\n'), "tenjin event stage6_clear");
@@ -114,7 +115,7 @@ public class Stages2To12Tests
     [Fact]
     public void Stage12TheRacketAfterTheBookClearsAndTellsTenjinOnlyTheFirstTime()
     {
-        const string clear = "TapBook, OK, drag Item1 drop1, TapTennis1, TapTennis2, wait 6";
+        const string clear = "TapBook, OK, drag Item1 drop1, TapTennis1, TapTennis2, wait 7";
         using var s = Play.Played(12, clear + ", UIManager.TapRetryBtn, wait 1.1, " + clear);
         s.Cleared(1, 12, 0, "PICTURE12", "PICTURE13", "ITEM7");
         Assert.Single(s.Output.Split('\n'), "tenjin event stage12_clear");

@@ -105,6 +105,8 @@ namespace Player
             foreach (var s in scripts.OfType<IEndDragHandler>()) Engine.Send((MonoBehaviour)s, "OnEndDrag", e);
             Engine.Step();
             if (collider != null && item) foreach (var s in scripts) Engine.Send(s, "OnTriggerExit2D", collider);
+            // A drop area made for the drag alone leaves the screen with it.
+            if (collider != null && collider.gameObject.name == "drop area") collider.gameObject.SetActive(false);
         }
 
         /// <summary>Whether a block panel is shown: Prefabs/BlockPanel in a play stage, StageSelect's
@@ -114,7 +116,7 @@ namespace Player
         static Collider2D Collider(string tag)
         {
             GameObject target = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
-            if (target == null) { target = new GameObject(tag) { tag = tag }; }
+            if (target == null) { target = new GameObject("drop area") { tag = tag }; }
             return target.GetComponent<Collider2D>() ?? target.AddComponent<Collider2D>();
         }
 
