@@ -194,6 +194,7 @@ namespace Player
             {
                 if (named != null) return named;
                 GameObject go = NewObject(f.Name, holder);
+                // "shown = a | b": on screen at the start all the same (hidden and shown again, or tapped first).
                 go.SetActive(!ShownLater(owner, f.Name) || (values.TryGetValue("shown", out string shown) && shown.Split(" | ").Contains(f.Name)));
                 // A button the script reaches through GetComponent<Button>() carries one; one the
                 // script enables later starts disabled (the hint panel's answer button).
@@ -220,8 +221,7 @@ namespace Player
             return AddComponent(NewObject(f.Name, holder), ft);
         }
 
-        /// <summary>An object that the owner's script shows later starts hidden, unless its values
-        /// file lists it as "shown" (on screen at the start, then hidden and shown again).</summary>
+        /// <summary>An object that the owner's script shows later starts hidden.</summary>
         bool ShownLater(Type owner, string field) => Uses(owner, field, @"SetActive\s*\(\s*true\s*\)");
 
         /// <summary>Whether the owner's script has "field.call" in its source.</summary>
