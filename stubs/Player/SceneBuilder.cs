@@ -23,6 +23,8 @@ namespace Player
         readonly List<(MonoBehaviour script, Dictionary<string, string> values)> filled = new List<(MonoBehaviour, Dictionary<string, string>)>();
         /// <summary>Each script's source, read once, for the rules that look at what it calls.</summary>
         readonly Dictionary<Type, string> sources = new Dictionary<Type, string>();
+        /// <summary>Each script's values file, read once, for its scenes and its taps.</summary>
+        readonly Dictionary<string, Dictionary<string, string>> valueFiles = new Dictionary<string, Dictionary<string, string>>();
         bool finaleBoard;
 
         public SceneBuilder(string root)
@@ -282,7 +284,8 @@ namespace Player
         /// <summary>Assets/ScriptName.txt: "field = value" or "field = a | b | c" lines.</summary>
         Dictionary<string, string> Values(string script)
         {
-            var values = new Dictionary<string, string>();
+            if (valueFiles.TryGetValue(script, out var read)) return read;
+            var values = valueFiles[script] = new Dictionary<string, string>();
             string file = Path.Combine(root, "Assets", script + ".txt");
             if (!File.Exists(file)) return values;
             foreach (string line in File.ReadAllLines(file))
