@@ -4,8 +4,7 @@ public class AdTests
     [Fact]
     public void AWatchedHintVideoShowsTheHintSavesItAndUnlocksTheAnswerButton()
     {
-        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
-        p.Stage("2");
+        using var p = Play.Played(2);
         p.Do("tap UIManager.TapHintBtn");
         Assert.Contains("(no taps)", p.Line("viewAnswerBtn"));
         Assert.Contains("ad rewarded video watched", p.Do("tap HintManager.TapViweHintBtn", "wait 4"));
@@ -17,8 +16,7 @@ public class AdTests
     [Fact]
     public void AVideoThatCouldNotLoadGivesTheCantLoadError()
     {
-        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 2) });
-        p.Stage("3");
+        using var p = Play.Played(3);
         p.Do("tap UIManager.TapHintBtn", "tap HintManager.TapViweHintBtn", "offline", "wait 2");
         Assert.NotNull(p.Line("errorPanel"));
         Assert.Contains("could not be loaded", p.Line("errorText"));
@@ -30,8 +28,7 @@ public class AdTests
     [Fact]
     public void AVideoEndingAfterItsStageWasReloadedRewardsNoPanel()
     {
-        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 2) });
-        p.Stage("3");
+        using var p = Play.Played(3);
         p.Do("tap UIManager.TapHintBtn", "tap HintManager.TapViweHintBtn", "tap HintManager.TapHintCanselBtn",
             "tap UIManager.TapMenuBtn", "tap UIManager.TapRetryBtn", "wait 4");
         Assert.Equal(0, p.Pref("VIEW_HINT3"));

@@ -62,7 +62,7 @@ public sealed class Play : IDisposable
     /// <summary>Enters stage n (CLEAR saved, n-1 unless given) and plays the steps: "TapX arg" taps
     /// the stage's manager, "OK" the dialog's OK, "UIManager.X" the screen's buttons; drag and wait
     /// as they are.</summary>
-    public static Play Played(int n, string steps, int? clear = null)
+    public static Play Played(int n, string steps = "", int? clear = null)
     {
         var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", clear ?? n - 1) });
         p.Stage(n.ToString());

@@ -4,8 +4,7 @@ public class StageScreenTests
     [Fact]
     public void APickedUpItemGoesThroughTheDialogIntoTheBar()
     {
-        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
-        p.Stage("2");
+        using var p = Play.Played(2);
         Assert.True(p.Refuses("tap UIManager.TapOKbtn"));
         Assert.True(p.Refuses("tap UIManager.StageClear 1"));
         p.Do("tap Stage2Manager.TapBibs");
@@ -19,8 +18,7 @@ public class StageScreenTests
     [Fact]
     public void TheFailScreensButtonsComeASecondAfterIt()
     {
-        using var p = new Play(saved: new[] { ("FirstOpen", 1), ("CLEAR", 1) });
-        p.Stage("2");
+        using var p = Play.Played(2);
         p.Do("tap Stage2Manager.TapBench", "wait 3.5");
         Assert.Contains("sprite outImg_1", p.Line("outImage"));
         Assert.Equal((null, null, null), (p.Line("retryBtn3"), p.Line("clearImage"), p.Line("dialogText")));
