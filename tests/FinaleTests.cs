@@ -41,9 +41,6 @@ public class FinaleTests
         Assert.Contains("tenjin event all_clear", first);
         Assert.NotNull(p.Line("appsPanel"));
         Assert.Equal(new[] { 24, 1, 1, 1, 1 }, new[] { "CLEAR", "ITEM_NEW", "ITEM22", "PICTURE30", "PICTURE31" }.Select(p.Pref));
-        string second = p.Do("tap EndingManager.TapExitBtn");
-        Assert.DoesNotContain("Playing=End", second);
-        Assert.Contains("tenjin event all_clear", second);
         Assert.Matches("url https://studio.example/\nanalytics userAction Playing=HP\nurl https://twitter.com/.*\nanalytics userAction Playing=Twitter\n",
             p.Do("tap EndingManager.TapHpBtn", "tap EndingManager.TapFollowBtn"));
         Assert.Contains("ad promotion shown", p.Do("tap EndingManager.TapAppsExit", "wait 0.3"));
@@ -51,5 +48,13 @@ public class FinaleTests
         Assert.NotNull(p.Line("reviewPanel"));
         Assert.Contains("url https://play.example/", p.Do("tap EndingManager.TapYesBtn"));
         Assert.Matches("ad banner shown\nmusic BGM\n(.*\n)*scene StageSelect\n", p.Do("tap EndingManager.TapNoBtn"));
+        // The finale played again unlocks the rewards again, without the first clear's event.
+        p.Do("tap StageSelectManager.TapSelectNo 0", "wait 46.1");
+        p.Do(Board);
+        p.Do(BoardAgainAndLight);
+        p.Do("wait 40");
+        string second = p.Do("tap EndingManager.TapExitBtn");
+        Assert.DoesNotContain("Playing=End", second);
+        Assert.Contains("tenjin event all_clear", second);
     }
 }

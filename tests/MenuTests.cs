@@ -5,7 +5,7 @@ public class MenuTests
     static Play Menu(string lang = "en_US.UTF-8", params (string, int)[] saved)
     {
         var p = new Play(lang, saved.Append(("FirstOpen", 1)).ToArray());
-        p.Do("tap TitleManager.TapStartBtn", "wait 1");
+        p.Do("wait 2", "tap TitleManager.TapStartBtn", "wait 1");
         return p;
     }
 
@@ -29,7 +29,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ALockedStageAHiddenArrowAndTheSlidesBlockPanelRefuseTheirTaps()
+    public void ALockedStageAHiddenArrowABlockOrCoveringPanelAndAWrongDropRefuseTheirInput()
     {
         using var p = Menu(saved: ("CLEAR", 4));
         Assert.True(p.Refuses("tap StageSelectManager.TapSelectNo 6"));
@@ -39,6 +39,19 @@ public class MenuTests
         p.Do("wait 0.3");
         Assert.Equal(("  StageSelectManager/stageBtnPanel at (360, 0, 0)", true), (p.Line("stageBtnPanel"), p.Line("pageNoText").EndsWith("\"2 / 4\"")));
         Assert.StartsWith("screen StageSelect", p.Screen);
+
+        // The fail screen covers the stage: its taps stop, and the menu alone leads on.
+        using (var four = Play.Played(4, "TapTrash R, TapBanana, OK, drag Item1 drop1, wait 1, TapTabaco, OK, wait 6"))
+        {
+            Assert.True(four.Refuses("tap Stage4Manager.TapChair"));
+            Assert.Equal((null, 3), (four.Line("dialogPanel"), four.Pref("CLEAR")));
+            Assert.Contains("scene StageSelect", four.Do("tap UIManager.TapMenuBtn", "tap UIManager.TapOtherStageBtn"));
+        }
+        // Stage24a holds no drop2: the board goes back to its slot.
+        using var board = new Play("en_US.UTF-8", ("FirstOpen", 1), ("CLEAR", 23));
+        board.Stage("0");
+        board.Do("wait 45", "tap Stage24aManager.TapBoard", "tap UIManager.TapOKbtn", "drag Item1 drop2");
+        Assert.Equal(("  Item1 [space1] at (-272, 50, 0)", true), (board.Line("Item1"), board.Screen.StartsWith("screen Stage24a")));
     }
 
     [Fact]

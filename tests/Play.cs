@@ -49,7 +49,7 @@ public sealed class Play : IDisposable
 
     /// <summary>From Title (FirstOpen saved) through StageSelect into stage n, loaded.</summary>
     public string Stage(string n) =>
-        Do("tap TitleManager.TapStartBtn", "wait 1", "tap StageSelectManager.TapSelectNo " + n, "wait 1.1");
+        Do("wait 2", "tap TitleManager.TapStartBtn", "wait 1", "tap StageSelectManager.TapSelectNo " + n, "wait 1.1");
 
     public int Pref(string key) => PlayerPrefs.GetInt(key);
 

@@ -9,7 +9,7 @@ public class StartTests
         Assert.Contains("sprite logo_en", p.Line("titleLogo"));
         Assert.Contains("tenjin connect", p.Output);
 
-        string start = p.Do("tap TitleManager.TapStartBtn", "wait 1");
+        string start = p.Do("wait 2", "tap TitleManager.TapStartBtn", "wait 1");
         Assert.Contains("analytics userAction Playing=Start", start);
         Assert.Contains("scene Opening", start);
         Assert.Null(p.Line("nextBtn"));
@@ -20,7 +20,7 @@ public class StartTests
         Assert.Equal(1, p.Pref("FirstOpen"));
         Assert.Contains("text \"STAGE 1\"", p.Line("inStageNo"));
 
-        p.Do("tap Stage1Manager.TapStatue", "wait 10");
+        p.Do("wait 1", "tap Stage1Manager.TapStatue", "wait 10");
         Assert.Contains("sprite clearImg_1", p.Line("clearImage"));
         Assert.NotNull(p.Line("retryBtn2"));
         Assert.Equal(1, p.Pref("CLEAR"));
@@ -31,7 +31,7 @@ public class StartTests
     {
         using var p = new Play("ja_JP.UTF-8", ("FirstOpen", 1));
         Assert.Contains("sprite logo_ja", p.Line("titleLogo"));
-        string start = p.Do("tap TitleManager.TapStartBtn", "wait 1");
+        string start = p.Do("wait 2", "tap TitleManager.TapStartBtn", "wait 1");
         Assert.Contains("scene StageSelect", start);
         Assert.DoesNotContain("Playing=Start", start);
     }

@@ -86,14 +86,14 @@ namespace Player
         }
 
         /// <summary>The objects that carry a Tap method of the script: those its values file names in
-        /// "TapX = field | field", else the field named after it (TapNextBtn: nextBtn), or null when
-        /// no field is its button. An array's element is the argument's, by "field arguments = a | b"
+        /// "TapX = field | field", else the field named after it (TapNextBtn: nextBtn), else the
+        /// script's own object. An array's element is the argument's, by "field arguments = a | b"
         /// or by index.</summary>
         public List<GameObject> Buttons(MonoBehaviour script, string method, string argument)
         {
             Dictionary<string, string> values = Values(script.GetType().Name);
             string own = char.ToLowerInvariant(method[3]) + method.Substring(4);
-            if (!values.TryGetValue(method, out string names) && FieldInfo(script, own) == null) return null;
+            if (!values.TryGetValue(method, out string names) && FieldInfo(script, own) == null) return new List<GameObject> { script.gameObject };
             var buttons = new List<GameObject>();
             foreach (string name in (names ?? own).Split(" | "))
             {
@@ -108,6 +108,29 @@ namespace Player
             }
             return buttons;
         }
+
+        /// <summary>Whether a shown object covers the screen: a panel by its name, unless a values file
+        /// names it in "panels that don't cover = a | b".</summary>
+        public bool Covers(GameObject o) =>
+            o.name.Contains("Panel") && !Named(o, "panels that don't cover");
+
+        /// <summary>Whether a button takes taps over the covering panel: it is inside the panel, or the
+        /// panel's "panel lets through = a | b" line names it.</summary>
+        public bool Takes(GameObject panel, GameObject button)
+        {
+            for (Transform t = button.transform; t != null; t = t.parent)
+                if (t.gameObject == panel) return true;
+            return Named(button, panel.name + " lets through");
+        }
+
+        /// <summary>Whether the scene holds a drop area of the tag: any tag, unless a values file
+        /// lists its own in "drop areas = a | b".</summary>
+        public bool Holds(string tag) =>
+            filled.All(f => !f.values.TryGetValue("drop areas", out string tags) || tags.Split(" | ").Contains(tag));
+
+        /// <summary>Whether a values file's line names the object among its script's fields.</summary>
+        bool Named(GameObject o, string line) =>
+            filled.Any(f => f.values.TryGetValue(line, out string names) && names.Split(" | ").Any(n => ObjectOf(Field(f.script, n)) == o));
 
         static FieldInfo FieldInfo(MonoBehaviour script, string name) =>
             script.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);

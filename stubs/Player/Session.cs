@@ -80,9 +80,10 @@ namespace Player
             MethodInfo method = script.GetType().GetMethods().FirstOrDefault(m => m.Name == parts[1] && m.Name.StartsWith("Tap") && m.GetParameters().Length == (argument == null ? 0 : 1));
             if (method == null) { output.WriteLine("no button calls " + target + (argument == null ? "" : " with an argument")); return; }
             // A button takes taps while it and the panels above it are shown, its EventTrigger or
-            // Button is enabled, and no block panel covers the screen.
-            if (Blocked() || builder.Buttons(script, parts[1], argument) is List<GameObject> buttons
-                && !buttons.Any(b => b && b.activeInHierarchy && ((Behaviour)b.GetComponent<EventTrigger>() ?? b.GetComponent<Button>())?.enabled != false))
+            // Button is enabled, no block panel is shown, and the panel on top, if any, lets it through.
+            GameObject cover = Cover();
+            if (Blocked() || !builder.Buttons(script, parts[1], argument).Any(b => b && b.activeInHierarchy
+                && ((Behaviour)b.GetComponent<EventTrigger>() ?? b.GetComponent<Button>())?.enabled != false && (cover == null || builder.Takes(cover, b))))
             { output.WriteLine("nothing on screen takes tap " + target + (argument == null ? "" : " " + argument)); return; }
             object[] args = argument == null ? new object[0]
                 : new[] { Convert.ChangeType(argument, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
@@ -94,7 +95,7 @@ namespace Player
         {
             GameObject item = GameObject.Find(itemName);
             if (item == null || !item.name.StartsWith("Item")) { output.WriteLine("no " + itemName + " in the item bar"); Engine.Step(); return; }
-            if (Blocked()) { output.WriteLine("nothing on screen takes drag " + itemName); Engine.Step(); return; }
+            if (Blocked() || Cover() != null) { output.WriteLine("nothing on screen takes drag " + itemName); Engine.Step(); return; }
             var scripts = item.components.OfType<MonoBehaviour>().ToList();
             var e = new PointerEventData();
             foreach (var s in scripts.OfType<IBeginDragHandler>()) Engine.Send((MonoBehaviour)s, "OnBeginDrag", e);
@@ -113,9 +114,22 @@ namespace Player
         /// blockPanel during a slide.</summary>
         static bool Blocked() => Engine.Objects.Any(o => o.activeInHierarchy && o.name.Equals("BlockPanel", StringComparison.OrdinalIgnoreCase));
 
-        static Collider2D Collider(string tag)
+        /// <summary>The shown panel that covers the screen on top: the one shown last, or a panel
+        /// shown inside it.</summary>
+        GameObject Cover()
+        {
+            var shown = Engine.Objects.Where(o => o.activeInHierarchy && builder.Covers(o)).OrderBy(o => o.shownAt).ToList();
+            GameObject top = shown.LastOrDefault();
+            for (GameObject inner; (inner = shown.LastOrDefault(o => o != top && builder.Takes(top, o))) != null; ) top = inner;
+            return top;
+        }
+
+        /// <summary>The collider of the tag: a shown object's, else a drop area made for the drag, or
+        /// none when the scene holds no drop area of that tag.</summary>
+        Collider2D Collider(string tag)
         {
             GameObject target = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
+            if (target == null && !builder.Holds(tag)) return null;
             if (target == null) { target = new GameObject("drop area") { tag = tag }; }
             return target.GetComponent<Collider2D>() ?? target.AddComponent<Collider2D>();
         }

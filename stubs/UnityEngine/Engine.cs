@@ -34,6 +34,7 @@ namespace StandIn
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int sceneHandle;
         internal static bool building;
+        internal static long shows;
 
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<Routine> routines = new List<Routine>();

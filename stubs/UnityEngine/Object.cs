@@ -49,6 +49,8 @@ namespace UnityEngine
         internal bool persistent;
         internal bool active = true;
         internal int scene;
+        /// <summary>When SetActive last showed it, for the player's panel that was shown last.</summary>
+        internal long shownAt;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
 
@@ -70,6 +72,7 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
+            if (value) shownAt = ++Engine.shows;
             if (value && activeInHierarchy) Engine.Activated(this);
         }
 
