@@ -33,10 +33,8 @@ public class FinaleTests
     public void TheEndingsExitUnlocksTheLastRewardsOnceAndItsPanelsLeadBackToStageSelect()
     {
         using var p = IntoStage24a();
-        p.Do(Board);
-        p.Do(BoardAgainAndLight);
-        p.Do("wait 40");
-        string first = p.Do("tap EndingManager.TapExitBtn");
+        string Exit() => p.Do(Board.Concat(BoardAgainAndLight).Append("wait 40").Append("tap EndingManager.TapExitBtn").ToArray());
+        string first = Exit();
         Assert.Contains("analytics userAction Playing=End", first);
         Assert.Contains("tenjin event all_clear", first);
         Assert.NotNull(p.Line("appsPanel"));
@@ -50,10 +48,7 @@ public class FinaleTests
         Assert.Matches("ad banner shown\nmusic BGM\n(.*\n)*scene StageSelect\n", p.Do("tap EndingManager.TapNoBtn"));
         // The finale played again unlocks the rewards again, without the first clear's event.
         p.Do("tap StageSelectManager.TapSelectNo 0", "wait 46.1");
-        p.Do(Board);
-        p.Do(BoardAgainAndLight);
-        p.Do("wait 40");
-        string second = p.Do("tap EndingManager.TapExitBtn");
+        string second = Exit();
         Assert.DoesNotContain("Playing=End", second);
         Assert.Contains("tenjin event all_clear", second);
     }
