@@ -116,11 +116,15 @@ namespace Player
 
         /// <summary>Whether a button takes taps over the covering panel: it is inside the panel, or the
         /// panel's "panel lets through = a | b" line names it.</summary>
-        public bool Takes(GameObject panel, GameObject button)
+        public bool Takes(GameObject panel, GameObject button) =>
+            Inside(button, panel) || Named(button, panel.name + " lets through");
+
+        /// <summary>Whether the object is the panel or stands inside it.</summary>
+        public static bool Inside(GameObject o, GameObject panel)
         {
-            for (Transform t = button.transform; t != null; t = t.parent)
+            for (Transform t = o.transform; t != null; t = t.parent)
                 if (t.gameObject == panel) return true;
-            return Named(button, panel.name + " lets through");
+            return false;
         }
 
         /// <summary>Whether the scene holds a drop area of the tag: any tag, unless a values file

@@ -95,7 +95,7 @@ namespace Player
         {
             GameObject item = GameObject.Find(itemName);
             if (item == null || !item.name.StartsWith("Item")) { output.WriteLine("no " + itemName + " in the item bar"); Engine.Step(); return; }
-            if (Blocked() || Cover() != null) { output.WriteLine("nothing on screen takes drag " + itemName); Engine.Step(); return; }
+            if (Cover() != null) { output.WriteLine("nothing on screen takes drag " + itemName); Engine.Step(); return; }
             var scripts = item.components.OfType<MonoBehaviour>().ToList();
             var e = new PointerEventData();
             foreach (var s in scripts.OfType<IBeginDragHandler>()) Engine.Send((MonoBehaviour)s, "OnBeginDrag", e);
@@ -120,7 +120,7 @@ namespace Player
         {
             var shown = Engine.Objects.Where(o => o.activeInHierarchy && builder.Covers(o)).OrderBy(o => o.shownAt).ToList();
             GameObject top = shown.LastOrDefault();
-            for (GameObject inner; (inner = shown.LastOrDefault(o => o != top && builder.Takes(top, o))) != null; ) top = inner;
+            for (GameObject inner; (inner = shown.LastOrDefault(o => o != top && SceneBuilder.Inside(o, top))) != null; ) top = inner;
             return top;
         }
 
