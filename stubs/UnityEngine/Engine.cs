@@ -152,12 +152,13 @@ namespace StandIn
 
         static void DestroyNow(Object obj)
         {
+            if (obj.destroyed) return;
             if (obj is GameObject go)
             {
                 foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
+                go.transform.SetParent(null);
                 go.destroyed = true;
                 foreach (var c in go.components) c.destroyed = true;
-                go.transform.SetParent(null);
                 objects.Remove(go);
             }
             else if (obj is Component c)

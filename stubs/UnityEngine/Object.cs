@@ -26,6 +26,13 @@ namespace UnityEngine
 
         static bool IsNull(Object o) => o is null || o.destroyed;
 
+        /// <summary>Unity throws when a script uses a destroyed object's members; so does the stand-in.</summary>
+        [System.Diagnostics.StackTraceHidden]
+        internal void Live()
+        {
+            if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+        }
+
         public static bool operator ==(Object a, Object b)
         {
             if (IsNull(a) || IsNull(b)) return IsNull(a) && IsNull(b);
@@ -43,6 +50,7 @@ namespace UnityEngine
         public override string ToString() => name;
     }
 
+    [System.Diagnostics.StackTraceHidden]
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -51,35 +59,42 @@ namespace UnityEngine
         internal int scene;
         /// <summary>When SetActive last showed it, for the player's panel that was shown last.</summary>
         internal long shownAt;
-        public Transform transform { get; }
+        readonly Transform own;
+        public Transform transform { get { Live(); return own; } }
         public string tag { get; set; } = "Untagged";
 
         public GameObject(string name)
         {
             this.name = name;
-            transform = new RectTransform { gameObject = this };
-            components.Add(transform);
+            own = new RectTransform { gameObject = this };
+            components.Add(own);
             scene = Engine.sceneHandle;
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf => active;
+        public bool activeSelf { get { Live(); return active; } }
 
         public bool activeInHierarchy =>
             !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
         {
+            Live();
             if (active == value) return;
             active = value;
             if (value) shownAt = ++Engine.shows;
             if (value && activeInHierarchy) Engine.Activated(this);
         }
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>()
+        {
+            Live();
+            return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        }
 
         public T AddComponent<T>() where T : Component, new()
         {
+            Live();
             var component = new T { gameObject = this };
             components.Add(component);
             if (component is MonoBehaviour mb && activeInHierarchy && !Engine.building) Engine.Awake(mb);
@@ -117,6 +132,11 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) =>
             Engine.After(time, this, () => Engine.Send(this, methodName));
+    }
+
+    sealed class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public sealed class Coroutine
