@@ -82,8 +82,7 @@ public class Stage15Manager : MonoBehaviour {
     #region - Public method -
     /// <summary>
     /// Left locker toggles between states 1 and 2. The paper shows when it opens only until it has
-    /// been taken. It hides when the locker closes; after Destroy, the activeSelf check would hit a
-    /// destroyed object.
+    /// been taken. It hides when the locker closes, unless it has been taken and destroyed.
     /// </summary>
     public void TapLocker_L() {
         if(lockerNo == 1) {
@@ -97,7 +96,7 @@ public class Stage15Manager : MonoBehaviour {
             lockerImg.sprite = locker1;
             lockerNo = 1;
             AudioManager.instance.SoundSE("STAGE", 11);
-            if(paper.activeSelf == true) {
+            if(getPaper == false && paper.activeSelf == true) {
                 paper.SetActive(false);
             }
         }

@@ -221,7 +221,11 @@ public class Stage22Manager : MonoBehaviour
     public void TapToilet3()
     {
         toilet3.sprite = toilet4;
-        rope3.SetActive(true);
+        // Once the rope is taken it is destroyed, so the lid shows it only until then.
+        if (rope3 != null)
+        {
+            rope3.SetActive(true);
+        }
         AudioManager.instance.SoundSE("STAGE", 11);
     }
     public void TapRope3()

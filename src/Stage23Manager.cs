@@ -107,6 +107,8 @@ public class Stage23Manager : MonoBehaviour
     {
         if (bukaShot)
         {
+            // The block panel stops another tap from starting a second shot.
+            blockPanel.SetActive(true);
             StartCoroutine(BearGet());
         }
     }

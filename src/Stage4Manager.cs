@@ -192,7 +192,11 @@ public class Stage4Manager : MonoBehaviour
 		{
 			trash3_R.SetActive(false);
 			trash4_R.SetActive(true);
-			banana.SetActive(true);
+			// The banana is destroyed once it is taken, so the bin shows it only until then.
+			if(banana!=null)
+			{
+				banana.SetActive(true);
+			}
 		}
 		else
 		{

@@ -163,9 +163,12 @@ public class Stage6Manager : MonoBehaviour
 	//道具を押した
 	public void TapTools1()
 	{
-		// Opening the tool box shows the extinguisher, which can then be picked up.
+		// Opening the tool box shows the extinguisher until it has been picked up and destroyed.
 		tools1.sprite=tools2;
-		shoka.SetActive(true);
+		if(shoka!=null)
+		{
+			shoka.SetActive(true);
+		}
         AudioManager.instance.SoundSE("STAGE",11);
 		
 	}

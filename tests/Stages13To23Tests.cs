@@ -18,7 +18,7 @@ public class Stages13To23Tests
 
     [Fact]
     public void Stage15ThePaperFromTheLeftLocker() =>
-        Play.Played(15, "TapLocker_L, TapPaper, OK, drag Item1 drop1, wait 4").Cleared(6, 15, 2, "PICTURE16");
+        Play.Played(15, "TapLocker_L, TapPaper, OK, TapLocker_L, drag Item1 drop1, wait 4").Cleared(6, 15, 2, "PICTURE16");
 
     [Fact]
     public void Stage16TheRopeThroughTheOpenWindowAndTheTankOnTheToilet() =>
