@@ -4,6 +4,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
+/// <summary>
+/// Intro cutscene with no input: fade in, pan the background, play the mouse and subordinate
+/// sequence, then load "Stage24a".
+/// </summary>
 public class Stage24Manager : MonoBehaviour
 {
     public GameObject fadePanel;
@@ -17,10 +21,6 @@ public class Stage24Manager : MonoBehaviour
     public GameObject boss29;
     public GameObject boss30;
     public GameObject bossB2;
-    /// <summary>
-    /// Intro cutscene with no input: fade in, pan the background, play the mouse and subordinate
-    /// sequence, then load "Stage24a".
-    /// </summary>
     public GameObject gori1;
     public Image door;
     public Sprite door2;
@@ -31,9 +31,7 @@ public class Stage24Manager : MonoBehaviour
 
         // The panel must be visible before the fade coroutine tweens its alpha down, or the scene
         // would pop in without fading.
-        fadePanel.
-        SetActive(
-        true);
+        fadePanel.SetActive(true);
         //コルーチン開始
         StartCoroutine(FadeControl());
 
