@@ -227,8 +227,7 @@ public class PictureLibraryManager : MonoBehaviour
     {
         // Only checks reachability; an ad that fails to load later is reported through
         // OpenCantLoad.
-        var reachability = Application.internetReachability;
-        if(reachability==NetworkReachability.NotReachable)
+        if(Application.internetReachability==NetworkReachability.NotReachable)
         {
             //エラーパネル表示
             errorPanel.SetActive(true);

@@ -43,8 +43,7 @@ public class Stage13Manager : MonoBehaviour {
         // usedHair is reset only once MoveBackground reports true, so this keeps calling it every
         // frame until the move is done; BossSetting then runs exactly once.
         if(usedHair == true) {
-            bool back = uiManager.MoveBackground();
-            if(back == true) {
+            if(uiManager.MoveBackground() == true) {
                 BossSetting();
                 usedHair = false;
             }

@@ -44,8 +44,7 @@ public class Stage1Manager : MonoBehaviour
         // loop.
         if (!navi1) //ナビゲーション停止
         {
-            bool _bool = uiManager.MoveBackground();
-            if (_bool) { navi1 = true; }
+            if (uiManager.MoveBackground()) { navi1 = true; }
         }
     }
 

@@ -59,8 +59,7 @@ public class Stage23Manager : MonoBehaviour
         {
             // The count is polled every physics step; at exactly 2 the Ota sprite is swapped and
             // otaLost is set.
-            int num = uiManager.MoveBackCount_23();
-            if (num == 2)
+            if (uiManager.MoveBackCount_23() == 2)
             {
                 checkMoveBack = false;
                 OtaSetting();
@@ -71,8 +70,7 @@ public class Stage23Manager : MonoBehaviour
         // starts once and the flag is cleared.
         if (otaRetry)
         {
-            bool res = uiManager.MoveBackLeft_23();
-            if (res)
+            if (uiManager.MoveBackLeft_23())
             {
                 StartCoroutine(BearGet());
                 otaRetry = false;

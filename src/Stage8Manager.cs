@@ -135,10 +135,8 @@ public class Stage8Manager : MonoBehaviour
             boss1.SetActive(true);
             // Starts boss1 on the far left and puts boss2 near where BossStop("moved") ends boss1
             // (330, -200), so the swap lines up.
-            Vector2 s = new Vector2(-470f, -200f);
-            boss1.transform.localPosition = s;
-            Vector2 t = new Vector2(330f, -211f);
-            boss2.transform.localPosition = t;
+            boss1.transform.localPosition = new Vector2(-470f, -200f);
+            boss2.transform.localPosition = new Vector2(330f, -211f);
             StartCoroutine(BossStop("moved"));
         }
         else
@@ -157,8 +155,7 @@ public class Stage8Manager : MonoBehaviour
         buka11.SetActive(true);
         boss1.SetActive(true);
         // Resets boss1's start, because BossAway tweens from wherever boss1 currently sits.
-        Vector2 s = new Vector2(-300f, -200f);
-        boss1.transform.localPosition = s;
+        boss1.transform.localPosition = new Vector2(-300f, -200f);
         StartCoroutine(BossAway());
         AudioManager.instance.SoundSE("STAGE", 16);
     }

@@ -343,8 +343,7 @@ public class StageSelectManager : MonoBehaviour {
 			policyText.fontSize = 65;
 		}
 
-		var textStr = policyTextFile.text;
-		policyText.text = textStr;
+		policyText.text = policyTextFile.text;
 
 		policyPanel.SetActive(true);
 	}
