@@ -31,10 +31,10 @@ public class ST14_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             // The drop1 overlap alone is not enough; the stage state decides whether the item is
             // used.
             Stage14Manager stageManager = GameObject.Find("StageManager").GetComponent<Stage14Manager>();
-            bool ckeckSetBanana = stageManager.CheckSetBanana_L();
+            bool checkSetBanana = stageManager.CheckSetBanana_L();
             // On refusal the item returns to its slot and stays in the inventory, so it can be
             // tried again.
-            if (ckeckSetBanana == false)
+            if (checkSetBanana == false)
             {
                 stageManager.HurdleToPoint();
                 TagCheck();

@@ -33,9 +33,9 @@ public class ST19_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
                 .GetComponent<Stage19Manager>();
 
             // Being over the target is not enough. The stage state must also allow the drop.
-            bool zero = sm.BoolCheck(3);
+            bool setFoot = sm.BoolCheck(3);
 
-            if (zero == true)
+            if (setFoot == true)
             {
                 sm.HeadToPoint();
                 TagCheck();

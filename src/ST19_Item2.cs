@@ -33,10 +33,10 @@ public class ST19_Item2 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             Stage19Manager sm = GameObject.Find("StageManager")
                 .GetComponent<Stage19Manager>();
 
-            bool zero = sm.BoolCheck(2);
+            bool setHead = sm.BoolCheck(2);
 
             // Inverted condition: a false result from BoolCheck(2) is what lets FootToPoint run.
-            if (zero == false)
+            if (setHead == false)
             {
                 sm.FootToPoint();
                 TagCheck();

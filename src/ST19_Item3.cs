@@ -33,11 +33,11 @@ public class ST19_Item3 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             Stage19Manager sm = GameObject.Find("StageManager")
                 .GetComponent<Stage19Manager>();
 
-            bool zero = sm.BoolCheck(3);
+            bool setFoot = sm.BoolCheck(3);
 
             // Both outcomes read the same BoolCheck index, so whichever item lands first may
             // change what the other sees.
-            if (zero == true)
+            if (setFoot == true)
             {
                 sm.OtaToPoint();
                 TagCheck();

@@ -36,9 +36,9 @@ public class ST22_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             // Both conditions are read on every drop, so the result depends on the stage state at
             // release time.
             bool open = sm.CheckOpen();
-            bool used = sm.CheckUsedBelt();
+            bool usedBelt = sm.CheckUsedBelt();
 
-            if (open == true && used == false)
+            if (open == true && usedBelt == false)
             {
                 sm.RopeTpWindow();
                 TagCheck();

@@ -40,11 +40,11 @@ public class ST23_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
             = GameObject.Find("StageManager").GetComponent<Stage23Manager>();
 
         // OtaCheck gates only drop1; drop2 to drop4 accept the item whatever it returns.
-        bool ota = mgr.OtaCheck();
+        bool otaLost = mgr.OtaCheck();
         
         // A drop on drop1 with OtaCheck false falls through to the later targets and returns to
         // the start only if none of them is flagged.
-        if (inDrop1 && ota) //drop1の上でドロップした場合
+        if (inDrop1 && otaLost) //drop1の上でドロップした場合
         {
             mgr.CoinToStore1();
             TagCheck();

@@ -35,13 +35,13 @@ public class Stage24aManager : MonoBehaviour
         
         // languageNo indexes stage24aText; values 2 and 3 use the zh font and 4 the ko font,
         // others keep the default font.
-        int num = ResourcesManager.instance.languageNo;
-        loadText.text = ResourcesManager.instance.stage24aText[num];
-        if (num == 2 || num == 3)
+        int languageNo = ResourcesManager.instance.languageNo;
+        loadText.text = ResourcesManager.instance.stage24aText[languageNo];
+        if (languageNo == 2 || languageNo == 3)
         {
             loadText.font = ResourcesManager.instance.zhFont;
         }
-        else if (num == 4)
+        else if (languageNo == 4)
         {
             loadText.font = ResourcesManager.instance.koFont;
         }
