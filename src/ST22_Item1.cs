@@ -40,7 +40,7 @@ public class ST22_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
             if (open == true && usedBelt == false)
             {
-                sm.RopeTpWindow();
+                sm.RopeToWindow();
                 TagCheck();
                 Destroy(this.gameObject);
             }

@@ -47,7 +47,7 @@ public class ST22_Item5 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
 
             if (open == true && usedRope == false)
             {
-                mgr.BeltTpWindow();
+                mgr.BeltToWindow();
                 // The slot is freed before Destroy, while this.tag can still be read.
                 TagCheck();
                 Destroy(this.gameObject);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 /// <summary>
-/// A release over "drop1" hands the item to Stage3Manager through ShavelToCrack, frees its slot and
+/// A release over "drop1" hands the item to Stage3Manager through ShovelToCrack, frees its slot and
 /// removes it.
 /// </summary>
 public class ST3_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
@@ -37,7 +37,7 @@ public class ST3_Item1 : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDra
             Stage3Manager mgr
                 = GameObject.Find("StageManager").GetComponent<Stage3Manager>();
 
-            mgr.ShavelToCrack();
+            mgr.ShovelToCrack();
             // The slot is freed before Destroy, while this.tag can still be read.
             TagCheck();
             Destroy(this.gameObject);   

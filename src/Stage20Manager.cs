@@ -59,7 +59,7 @@ public class Stage20Manager : MonoBehaviour
         { PlayerPrefs.SetInt("CLEAR", thisStageNo); }
     }
 
-    IEnumerator GoriStpp()
+    IEnumerator GoriStop()
     {
         LeanTween.moveLocal(gori1, new Vector3(42, 198, 0), 0.8f);
         AudioManager.instance.SoundSE("STAGE", 3);
@@ -174,6 +174,6 @@ public class Stage20Manager : MonoBehaviour
         buka0.SetActive(false);
         buka33.SetActive(true);
         gori1.SetActive(true);
-        StartCoroutine(GoriStpp());
+        StartCoroutine(GoriStop());
     }
 }

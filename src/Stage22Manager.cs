@@ -235,13 +235,13 @@ public class Stage22Manager : MonoBehaviour
         uiManager.OpenDialog(30);
         uiManager.NumberCheck(1);
     }
-    public void RopeTpWindow()
+    public void RopeToWindow()
     {
         rope4.SetActive(true);
         usedRope = true;
         AudioManager.instance.SoundSE("STAGE", 19);
     }
-    public void BeltTpWindow()
+    public void BeltToWindow()
     {
         belt3.SetActive(true);
         usedBelt = true;

@@ -209,7 +209,7 @@ public class Stage3Manager : MonoBehaviour
 
 
 	//スコップを穴にポイント
-	public void ShavelToCrack()
+	public void ShovelToCrack()
 	{
 
 		hole1.SetActive(true);
