@@ -31,7 +31,7 @@ public class Stage1Manager : MonoBehaviour
         blockPanel = prefabs.transform.Find("BlockPanel").gameObject;
 
         // The pointer is shown only while no stage has been cleared.
-        if (PlayerPrefs.GetInt("CLEAR", 0) < 1)
+        if (PlayerPrefs.GetInt("CLEAR", 0) < thisStageNo)
         {
             navi.SetActive(true);
             StartCoroutine(Navigation1());

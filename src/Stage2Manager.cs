@@ -54,9 +54,9 @@ public class Stage2Manager : MonoBehaviour
 
 		blockPanel=prefabs.transform.Find("BlockPanel").gameObject;
 
-		// "CLEAR" holds the highest cleared stage, so below 2 means this stage has never been
-		// cleared and the guide should show.
-		if(PlayerPrefs.GetInt("CLEAR",0)<2)
+		// "CLEAR" holds the highest cleared stage, so below thisStageNo means this stage has never
+		// been cleared and the guide should show.
+		if(PlayerPrefs.GetInt("CLEAR",0)<thisStageNo)
 		{
 			naviStart=true;
 			
