@@ -214,8 +214,6 @@ public class Stage2Manager : MonoBehaviour
 		buka51.SetActive(true);
 
 		boss1.SetActive(true);
-
-		boss1.SetActive(true);
 		// Sets the start position before BossAway tweens it off to x 1200.
 		boss1.transform.localPosition = new Vector3(-300, -113, 0);
 
