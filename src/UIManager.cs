@@ -94,31 +94,31 @@ public class UIManager : MonoBehaviour
     {
         // The language index must be in range for every sprite array and for inDialogText, or
         // these lookups throw.
-        int no = ResourcesManager.instance.languageNo;
-        loadingLogo_Img.sprite = ResourcesManager.instance.logo[no];
-        menuBtn_Img.sprite = ResourcesManager.instance.menuBtn_Img[no];
-        hintBtn_Img.sprite = ResourcesManager.instance.hintBtn_Img[no];
-        retryBtn1_Img.sprite = ResourcesManager.instance.retryBtn_Img[no];
-        retryBtn2_Img.sprite = ResourcesManager.instance.retryBtn_Img[no];
-        retryBtn3_Img.sprite = ResourcesManager.instance.retryBtn_Img[no];
-        otherStageBtn1_Img.sprite = ResourcesManager.instance.otherStageBtn_Img[no];
-        otherStageBtn2_Img.sprite = ResourcesManager.instance.otherStageBtn_Img[no];
-        hintBtnResult_Img.sprite = ResourcesManager.instance.hintBtnResult_Img[no];
-        clearHeader_Img.sprite = ResourcesManager.instance.ClearHeader_Img[no];
-        outHeader_Img.sprite = ResourcesManager.instance.OutHeader_Img[no];
-        dialogText.text = ResourcesManager.instance.inDialogText[no];
+        int languageNo = ResourcesManager.instance.languageNo;
+        loadingLogo_Img.sprite = ResourcesManager.instance.logo[languageNo];
+        menuBtn_Img.sprite = ResourcesManager.instance.menuBtn_Img[languageNo];
+        hintBtn_Img.sprite = ResourcesManager.instance.hintBtn_Img[languageNo];
+        retryBtn1_Img.sprite = ResourcesManager.instance.retryBtn_Img[languageNo];
+        retryBtn2_Img.sprite = ResourcesManager.instance.retryBtn_Img[languageNo];
+        retryBtn3_Img.sprite = ResourcesManager.instance.retryBtn_Img[languageNo];
+        otherStageBtn1_Img.sprite = ResourcesManager.instance.otherStageBtn_Img[languageNo];
+        otherStageBtn2_Img.sprite = ResourcesManager.instance.otherStageBtn_Img[languageNo];
+        hintBtnResult_Img.sprite = ResourcesManager.instance.hintBtnResult_Img[languageNo];
+        clearHeader_Img.sprite = ResourcesManager.instance.ClearHeader_Img[languageNo];
+        outHeader_Img.sprite = ResourcesManager.instance.OutHeader_Img[languageNo];
+        dialogText.text = ResourcesManager.instance.inDialogText[languageNo];
 
         // Indexes 2 and 3 both use zhFont and 4 uses koFont. Every other index keeps the font set
         // on dialogText.
-        if(no == 2)
+        if(languageNo == 2)
         {
             dialogText.font = ResourcesManager.instance.zhFont;
         }
-        else if(no == 3)
+        else if(languageNo == 3)
         {
             dialogText.font = ResourcesManager.instance.zhFont;
         }
-        else if (no == 4)
+        else if (languageNo == 4)
         {
             dialogText.font = ResourcesManager.instance.koFont;
         }
